@@ -215,6 +215,21 @@ namespace Game
 		public float HealthLossPercentMult = 1.0f;
 		#endregion
 		#region CharacterStuff
+		[Persistent]
+		public int Experience;
+
+		[Persistent]
+		public int Level = 1;
+
+		/// <summary>
+		/// Total experience that a level takes: none for level 1, and each level's step is 1000
+		/// more than the one before it (1000, 3000, 6000, ...).
+		/// </summary>
+		public static int ExperienceNeededForLevel( int level )
+		{
+			return 500 * level * ( level - 1 );
+		}
+
 		public int ExperienceSinceLevelup
 		{
 			get
@@ -231,6 +246,8 @@ namespace Game
 				return m_storedStolenAbilities;
 			}
 		}
+
+		public List<SDK.GenericAbility> ActiveAbilities = new List<SDK.GenericAbility>( );
 
 		/// <summary>
 		/// A fresh list is built on every read. Abilities that are not GenericAbility are added as
@@ -400,6 +417,8 @@ namespace Game
 			set;
 		}
 		#endregion
+		private bool m_isPartyMember;
+
 		public bool IsPartyMember
 		{
 			get { return m_isPartyMember; }
@@ -431,6 +450,16 @@ namespace Game
 			}
 		}
 
+		private TalentAutoLevelTable LoadAutoLevelTalentsTable( )
+		{
+			return Resources.Load<TalentAutoLevelTable>( "Data/Tables/TalentAutoLevelTable" );
+		}
+
+		private AbilityProgressionTable LoadAbilityProgressionTable( )
+		{
+			return Resources.Load<AbilityProgressionTable>( "Data/Tables/AbilityProgressionTable" );
+		}
+
 		[HideInInspector]
 		[Persistent]
 		public float WeaponDamageMinMult = 1;
@@ -449,6 +478,50 @@ namespace Game
 		[HideInInspector]
 		[Persistent]
 		public float BonusRangedWeaponCloseEnemyDamageMult = 1;
+
+		public class WeaponBuff
+		{
+			public class FXPair
+			{
+				public GameObject gameObject;
+				public GameObject fxObject;
+
+				public FXPair( GameObject gameObject, GameObject fxObject )
+				{
+					this.gameObject = gameObject;
+					this.fxObject = fxObject;
+				}
+			}
+
+			public float OriginalDuration;
+			public float RemainingDuration;
+			public string tag;
+			public List<SDK.StatusEffectVisualEffect> FXToApply;
+			public List<FXPair> ActiveFX;
+
+			/// <summary>
+			/// The proc that the tag names, ignoring case; None when it names none.
+			/// </summary>
+			public AttackData.WeaponProcProjectile.Procs GetProcType
+			{
+				get
+				{
+					foreach ( AttackData.WeaponProcProjectile.Procs procs in Enum.GetValues( typeof( AttackData.WeaponProcProjectile.Procs ) ) )
+					{
+						if ( string.Equals( procs.ToString( ), tag, StringComparison.OrdinalIgnoreCase ) )
+						{
+							return procs;
+						}
+					}
+					return AttackData.WeaponProcProjectile.Procs.None;
+				}
+			}
+		}
+
+		public Equipment EquippedItems
+		{
+			get { return CachedEquipmentComponent( ); }
+		}
 
 		public bool HasWeaponBuff
 		{
@@ -626,6 +699,8 @@ namespace Game
 		}
 
 		#region Cached Components
+		private Equipment m_equipment;
+
 		public Equipment CachedEquipmentComponent()
 		{
 			if ( m_equipment == null )
@@ -725,6 +800,44 @@ namespace Game
 
 				return m_baseSkills;
 			}
+		}
+
+		private void InitBaseSkills( )
+		{
+			m_baseSkills[ ( int )SkillType.Stealth ] = StealthSkill;
+			m_baseSkills[ ( int )SkillType.Athletics ] = AthleticsSkill;
+			m_baseSkills[ ( int )SkillType.Lore ] = LoreSkill;
+			m_baseSkills[ ( int )SkillType.Mechanics ] = MechanicsSkill;
+			m_baseSkills[ ( int )SkillType.One_Handed ] = OneHandedSkill;
+			m_baseSkills[ ( int )SkillType.Dual_Wield ] = DualWieldSkill;
+			m_baseSkills[ ( int )SkillType.Two_Handed ] = TwoHandedSkill;
+			m_baseSkills[ ( int )SkillType.Staff ] = StaffSkill;
+			m_baseSkills[ ( int )SkillType.Unarmed ] = UnarmedSkill;
+			m_baseSkills[ ( int )SkillType.Bows ] = BowsSkill;
+			m_baseSkills[ ( int )SkillType.Magical_Weapons ] = MagicalWeaponSkill;
+			m_baseSkills[ ( int )SkillType.Light_Armor ] = LightArmorSkill;
+			m_baseSkills[ ( int )SkillType.Heavy_Armor ] = HeavyArmorSkill;
+			m_baseSkills[ ( int )SkillType.Parry ] = ParrySkill;
+			m_baseSkills[ ( int )SkillType.Dodge ] = DodgeSkill;
+			m_baseSkills[ ( int )SkillType.Engagement ] = EngagementSkill;
+			m_baseSkills[ ( int )SkillType.Protection ] = ProtectionSkill;
+			m_baseSkills[ ( int )SkillType.Spell_Fire ] = Spell_FireSkill;
+			m_baseSkills[ ( int )SkillType.Spell_Frost ] = Spell_FrostSkill;
+			m_baseSkills[ ( int )SkillType.Spell_Lightning ] = Spell_LightningSkill;
+			m_baseSkills[ ( int )SkillType.Spell_Acid ] = Spell_AcidSkill;
+			m_baseSkills[ ( int )SkillType.Spell_Strengthen ] = Spell_StrengthenSkill;
+			m_baseSkills[ ( int )SkillType.Spell_Weaken ] = Spell_WeakenSkill;
+			m_baseSkills[ ( int )SkillType.Spell_Frenzy ] = Spell_FrenzySkill;
+			m_baseSkills[ ( int )SkillType.Spell_Heal ] = Spell_HealSkill;
+			m_baseSkills[ ( int )SkillType.Spell_Fear ] = Spell_FearSkill;
+			m_baseSkills[ ( int )SkillType.Spell_Drain ] = Spell_DrainSkill;
+			m_baseSkills[ ( int )SkillType.Spell_Hallucination ] = Spell_HallucinationSkill;
+			m_baseSkills[ ( int )SkillType.Spell_SpiritCall ] = Spell_SpiritCallSkill;
+			m_baseSkills[ ( int )SkillType.Spell_Tidecasting ] = Spell_TidecastingSkill;
+			m_baseSkills[ ( int )SkillType.Spell_Gravity ] = Spell_GravitySkill;
+			m_baseSkills[ ( int )SkillType.Spell_Stone ] = Spell_StoneSkill;
+			m_baseSkills[ ( int )SkillType.Performance ] = PerformanceSkill;
+			m_baseSkills[ ( int )SkillType.Thrown ] = ThrownSkill;
 		}
 
 		#endregion
@@ -1004,6 +1117,10 @@ namespace Game
 		#endregion
 
 		#region Invisibility
+		public enum InvisMode
+		{
+		}
+
 		private List<CharacterStats.InvisMode> m_invisMap = new List<CharacterStats.InvisMode>();
 		#endregion
 
