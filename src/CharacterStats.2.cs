@@ -786,6 +786,10 @@ namespace Game
 				// the list when needed.
 				buff.ActiveFX = null;
 			}
+
+			// Objects that got only one-shot effects, or none, have no entry in ActiveFX: they are
+			// let go as well, as only this buff was on them.
+			m_weaponBuffWeapons.Clear( );
 		}
 		#endregion
 

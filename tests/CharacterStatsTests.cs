@@ -99,6 +99,15 @@ namespace Game.Tests
 			Assert.False( stats.HasWeaponBuff );
 			Assert.Null( weapon.transform.Find( "FireGlow" ) );
 			Assert.False( glow );
+
+			// A buff with only a one-shot effect lets the weapon go too when it is covered.
+			var spark = MakeBuff( "Frost", 10f );
+			spark.GameParams.VFXList = new[ ] { spark.GameParams.VFXList[ 1 ] };
+			stats.AddWeaponBuffToStack( spark );
+			stats.AddToWeaponBuffs( weapon );
+			stats.AddWeaponBuffToStack( MakeBuff( "Acid", 10f ) );
+			stats.AddToWeaponBuffs( weapon );
+			Assert.NotNull( weapon.transform.Find( "AcidGlow" ) );
 		}
 
 		[Fact]
