@@ -708,7 +708,7 @@ namespace Game
 				m_equipment = GetComponent<Equipment>();
 			}
 
-			return m_equipment as Equipment;
+			return m_equipment;
 		}
 		#endregion
 
