@@ -506,11 +506,11 @@ namespace Game
 			{
 				get
 				{
-					foreach ( AttackData.WeaponProcProjectile.Procs procs in Enum.GetValues( typeof( AttackData.WeaponProcProjectile.Procs ) ) )
+					foreach ( AttackData.WeaponProcProjectile.Procs proc in Enum.GetValues( typeof( AttackData.WeaponProcProjectile.Procs ) ) )
 					{
-						if ( string.Equals( procs.ToString( ), tag, StringComparison.OrdinalIgnoreCase ) )
+						if ( string.Equals( proc.ToString( ), tag, StringComparison.OrdinalIgnoreCase ) )
 						{
-							return procs;
+							return proc;
 						}
 					}
 					return AttackData.WeaponProcProjectile.Procs.None;
