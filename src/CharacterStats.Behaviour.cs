@@ -33,37 +33,37 @@ namespace Game
 		[Persistent]
 		public int BannerIconVariation = 1;
 
-		[Range( 0, 50 )]
+		[Range( 0, MAX_ATTRIBUTE )]
 		[UnityEngine.TooltipAttribute( "" )]
 		[Persistent]
 		public int BaseResolve = 10;
 
-		[Range( 0, 50 )]
+		[Range( 0, MAX_ATTRIBUTE )]
 		[UnityEngine.TooltipAttribute( "" )]
 		[Persistent]
 		public int BaseMight = 10;
 
-		[Range( 0, 50 )]
+		[Range( 0, MAX_ATTRIBUTE )]
 		[UnityEngine.TooltipAttribute( "" )]
 		[Persistent]
 		public int BaseFinesse = 10;
 
-		[Range( 0, 50 )]
+		[Range( 0, MAX_ATTRIBUTE )]
 		[UnityEngine.TooltipAttribute( "" )]
 		[Persistent]
 		public int BaseQuickness = 10;
 
-		[Range( 0, 50 )]
+		[Range( 0, MAX_ATTRIBUTE )]
 		[UnityEngine.TooltipAttribute( "" )]
 		[Persistent]
 		public int BaseWits = 10;
 
-		[Range( 0, 50 )]
+		[Range( 0, MAX_ATTRIBUTE )]
 		[UnityEngine.TooltipAttribute( "" )]
 		[Persistent]
 		public int BaseVitality = 10;
 
-		[Range( 0, 12 )]
+		[Range( 0, MAX_SPELLSLOTS )]
 		[UnityEngine.TooltipAttribute( "" )]
 		[Persistent]
 		public int BaseSpellSlots = 1;

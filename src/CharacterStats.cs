@@ -14,8 +14,8 @@ namespace Game
 		/// </summary>
 		public const float MAX_SKILL = 9999f;
 		/// <summary>
-		/// Upper bound for attributes. It matches the Range(0, 50) sliders on the attribute bonus
-		/// fields.
+		/// Upper bound for attributes. It bounds the sliders on the base attribute and attribute
+		/// bonus fields.
 		/// </summary>
 		public const float MAX_ATTRIBUTE = 50f;
 		public const float MAX_PERCEPTION_DISTANCE = 7f;
@@ -96,32 +96,32 @@ namespace Game
 		/// </summary>
 		[HideInInspector]
 		[Persistent]
-		[Range(0f, 50f)]
+		[Range(0f, MAX_ATTRIBUTE)]
 		public int ResolveBonus;
 
 		[HideInInspector]
 		[Persistent]
-		[Range(0f, 50f)]
+		[Range(0f, MAX_ATTRIBUTE)]
 		public int MightBonus;
 
 		[Persistent]
-		[Range(0f, 50f)]
+		[Range(0f, MAX_ATTRIBUTE)]
 		[HideInInspector]
 		public int FinesseBonus;
 
-		[Range(0f, 50f)]
+		[Range(0f, MAX_ATTRIBUTE)]
 		[HideInInspector]
 		[Persistent]
 		public int QuicknessBonus;
 
 		[Tooltip("")]
 		[HideInInspector]
-		[Range(0f, 50f)]
+		[Range(0f, MAX_ATTRIBUTE)]
 		[Persistent]
 		public int WitsBonus;
 
 		[HideInInspector]
-		[Range(0f, 50f)]
+		[Range(0f, MAX_ATTRIBUTE)]
 		[Persistent]
 		public int VitalityBonus;
 
